@@ -399,10 +399,9 @@ namespace DTXGC
 
                 if (fromTickSignatures.Count == 0)
                 {
-                    // With no time signature event the list gets a (0, 0, 0) entry. Beats and
-                    // Value are then 0, so the bar length below becomes 0 * DeltaTime * (4 / 0)
-                    // and the bar math cannot produce usable numbers.
-                    fromTickSignatures.Add((0, 0, 0));
+                    // With no time signature event the file is 4/4 (the SMF default), so the
+                    // list gets a (0, 4, 4) entry.
+                    fromTickSignatures.Add((0, 4, 4));
                 }
 
                 //② noteOn(カットした音符)から何小節目、何拍目にあるのかを計算して小節情報を作る

@@ -1,0 +1,41 @@
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+
+namespace DTXGC
+{
+	/// <summary>
+	/// oggenc(vorbis-tools)でWAVEファイルをOGGファイルに変換する
+	/// </summary>
+	class COggEncode
+	{
+		static string EncoderPath => File.Exists(Path.Combine(CCommon.GetParentOriginal(), "oggenc")) ? Path.Combine(CCommon.GetParentOriginal(), "oggenc") : "oggenc";
+
+		static Process StartEncoder(string Arguments)
+		{
+			return Process.Start(new ProcessStartInfo(EncoderPath, Arguments)
+			{
+				UseShellExecute = false,
+				CreateNoWindow = true
+			});
+		}
+
+		public static void CheckEncoder()
+		{
+			try
+			{
+				StartEncoder("--version").WaitForExit();
+			}
+			catch (Win32Exception)
+			{
+				CCommon.SimpleMessageBoxError("Oggエンコーダ(oggenc)を起動できませんでした。\r\noggencをインストールするか、DTXGC.exeと同じフォルダに置いてください。");
+			}
+		}
+
+		public static void Encode(string wavePath, int targetBitrateKbps)
+		{
+			string oggPath = Path.ChangeExtension(wavePath, ".ogg");
+			StartEncoder("-Q -b " + targetBitrateKbps + " -o \"" + oggPath + "\" \"" + wavePath + "\"").WaitForExit();
+		}
+	}
+}
