@@ -1,0 +1,79 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DTXGC.Tests
+{
+	public class ToolTests
+	{
+		static string folder = Files.NewFolder();
+
+		[Fact]
+		public void SavedFolderComesBackThroughLoad()
+		{
+			CSettings.InitialDirectoryDTXA = folder;
+			CSettings.Save();
+			CSettings.InitialDirectoryDTXA = "";
+
+			CSettings.Load();
+
+			Assert.Equal(folder, CSettings.InitialDirectoryDTXA);
+		}
+
+		[Fact]
+		public void DTXAnalysisShowsNoteCountsAndLength()
+		{
+			string dtx = Path.Combine(folder, "a.dtx");
+			File.WriteAllLines(dtx, new[] { "#TITLE: test", "#BPM: 120", "#DLEVEL: 50", "#00111: 01010101", "#00112: 00010001", "#00213: 01" });
+
+			Ui.Run(() => CDTXAnalyze.LoadDTX(dtx));
+			Ui.WaitFor(() => Ui.Form.textBoxPathDTX.Text == dtx);
+
+			// Seven drum notes; bar lines at measures 0 to 3, 2 s each at 120 BPM.
+			string info = Ui.Get(() => Ui.Form.textBoxCommon2.Text);
+			Assert.Contains("Title : test\r\n", info);
+			Assert.Contains("D : 7\r\n", info);
+			Assert.Contains("Time : 6\r\n", info);
+		}
+
+		[Fact]
+		public void DeleteScoreFileDeletesScoreAndGhostFilesOnly()
+		{
+			string songs = Path.Combine(folder, "songs");
+			Directory.CreateDirectory(Path.Combine(songs, "sub"));
+			var targets = new[] { "a.score.ini", "sub/b.ghost", "sub/c.ghost.score" }.Select(n => Path.Combine(songs, n)).ToArray();
+			foreach (var path in targets.Append(Path.Combine(songs, "sub/keep.dtx")))
+			{
+				File.WriteAllText(path, "x");
+			}
+			// Set once the window has started, since its start loads the settings.
+			Ui.Run(() => CSettings.InitialDirectoryDeleteScore = songs);
+
+			Ui.Start(() => CMiniTool.DeleteScoreFile());
+			Ui.Answer("OK");
+			Ui.Answer("OK");
+			Ui.Answer("OK");
+
+			Assert.DoesNotContain(targets, File.Exists);
+			Assert.True(File.Exists(Path.Combine(songs, "sub/keep.dtx")));
+		}
+
+		[Fact]
+		public void OggEncodeOnEncodeListEncodesCheckedRows()
+		{
+			var waves = new[] { "a.wav", "b.wav" }.Select(n => Files.Wave(Path.Combine(folder, n), 0.5)).ToArray();
+			Ui.Run(() => COggEncodeTool.AddInEncodeList(waves));
+			Ui.WaitFor(() => Ui.Form.labelOggEncode.Text == "変換待機中");
+
+			Ui.Run(() => COggEncodeTool.OggEncodeOnEncodeList());
+			Ui.WaitFor(() => Ui.Form.labelOggEncode.Text.StartsWith("変換完了"));
+
+			foreach (var wave in waves)
+			{
+				Assert.Equal("OggS", File.ReadAllText(Path.ChangeExtension(wave, ".ogg")).Substring(0, 4));
+			}
+			Assert.All(Ui.Get(() => Ui.Form.dataGridViewEncodeList.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[3].Value).ToList()), state => Assert.Equal("完了", state));
+		}
+	}
+}
