@@ -282,15 +282,16 @@ namespace DTXGC
         }
 
         /// <summary>
-        /// The first note in the bag is taken whatever its type. After that, only a later note of
-        /// the requested type replaces it.
+        /// The latest note of the requested type. The first note in the bag is taken whatever its
+        /// type, so a chart with no note of that type still gets one; a note of the requested type
+        /// replaces a note of another type or an earlier one of its own.
         /// </summary>
         CDTXNote GetLastNote(CDTXNote.EType type)
         {
             CDTXNote LastNote = null;
             foreach (CDTXNote note in ldtxnote)
             {
-                if (LastNote == null || (note.Time > LastNote.Time && note.Type == type))
+                if (LastNote == null || (note.Type == type && (LastNote.Type != type || note.Time > LastNote.Time)))
                 {
                     LastNote = note;
                 }

@@ -25,12 +25,12 @@ namespace DTXGC.Tests
 		public void DTXAnalysisShowsNoteCountsAndLength()
 		{
 			string dtx = Path.Combine(folder, "a.dtx");
-			File.WriteAllLines(dtx, new[] { "#TITLE: test", "#BPM: 120", "#DLEVEL: 50", "#00111: 01010101", "#00112: 00010001", "#00213: 01" });
+			File.WriteAllLines(dtx, new[] { "#TITLE: test", "#BPM: 120", "#DLEVEL: 50", "#00920: 01", "#00924: 01", "#00111: 01010101", "#00112: 00010001", "#00213: 01" });
 
 			Ui.Run(() => CDTXAnalyze.LoadDTX(dtx));
 			Ui.WaitFor(() => Ui.Form.textBoxPathDTX.Text == dtx);
 
-			// Seven drum notes; bar lines at measures 0 to 3, 2 s each at 120 BPM.
+			// Seven drum notes; bar lines at measures 0 to 3, 2 s each at 120 BPM, whatever the guitar notes after them.
 			string info = Ui.Get(() => Ui.Form.textBoxCommon2.Text);
 			Assert.Contains("Title : test\r\n", info);
 			Assert.Contains("D : 7\r\n", info);
