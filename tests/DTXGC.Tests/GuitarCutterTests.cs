@@ -11,7 +11,7 @@ namespace DTXGC.Tests
 		// Track 1: tempo 120, 3/4 from tick 0, tempo 240 from tick 960. Track 2, "Guitar": note-ons at 0, 480 (two
 		// keys, one with running status) and 1440, each ended by a velocity-0 note-on under running status.
 		const string TempoTrack = "00FF510307A120 00FF580403021808 8740FF510303D090 00FF2F00";
-		const string GuitarTrack = "00FF0306477569746172 00904064 83604000 004364 004764 87404300 004700 004864 83604800 00FF2F00";
+		const string GuitarTrack = "00FF0306477569746172 00914064 83604000 004364 004764 87404300 004700 004864 83604800 00FF2F00";
 
 		static string folder = Files.NewFolder();
 
@@ -45,7 +45,7 @@ namespace DTXGC.Tests
 			Assert.Equal(new object[] { "Track 2 : Guitar (3)" }, Ui.Get(() => Ui.Form.comboBoxTrack.Items.Cast<object>().ToArray()));
 			var cut = CGuitarCutter.cmidi.lmidinoteCut;
 			Assert.Equal(new[] { 0, 480, 1440 }, cut.Select(n => n.Time));
-			Assert.Equal(new byte[] { 0x90, 0x43, 0x64 }, cut[1].bytes);
+			Assert.Equal(new byte[] { 0x91, 0x43, 0x64 }, cut[1].bytes);
 			Assert.Equal(new[] { 0, 0.5, 1.25 }, cut.Select(n => n.GetTimeReal()));
 			Assert.Equal(120, CGuitarCutter.cmidi.BPM);
 		}
@@ -66,6 +66,26 @@ namespace DTXGC.Tests
 			Assert.Contains("#00124: 01" + string.Concat(Enumerable.Repeat("00", 1919)), lines);
 			Assert.Contains("#00224: 02" + string.Concat(Enumerable.Repeat("00", 479)) + "03" + string.Concat(Enumerable.Repeat("00", 1439)), lines);
 			Assert.Contains("#WAV03: nosig_002.wav; GuitarEnd", lines);
+		}
+
+		[Fact]
+		public void OutputDTXTakesTempoChangesAndTimeSignaturesFromMidi()
+		{
+			LoadMidi(Files.Midi(Path.Combine(folder, "song.mid"), TempoTrack, GuitarTrack));
+			string dtx = Path.Combine(folder, "song.dtx");
+			Ui.Run(() => { Ui.Form.textBoxDTXWAVStart.Text = "01"; Ui.Form.checkBoxOutputTimeSignatures.Checked = true; });
+
+			Ui.Start(() => CGuitarCutter.OutputDTX());
+			Ui.Answer("Save", dtx);
+			Ui.Answer("OK");
+
+			// 3/4 bars of 1440 ticks: notes at ticks 0 and 480 of bar 1 and 0 of bar 2; tempo 240 from tick 960.
+			var lines = File.ReadAllLines(dtx, System.Text.Encoding.GetEncoding("sjis"));
+			Assert.Contains("#00124: 01" + string.Concat(Enumerable.Repeat("00", 479)) + "02" + string.Concat(Enumerable.Repeat("00", 959)), lines);
+			Assert.Contains("#00224: 03" + string.Concat(Enumerable.Repeat("00", 1439)), lines);
+			Assert.Contains("#00108: " + string.Concat(Enumerable.Repeat("00", 960)) + "01" + string.Concat(Enumerable.Repeat("00", 479)), lines);
+			Assert.Contains("#BPM01: 240.00", lines);
+			Assert.Contains("#00102: 0.75", lines);
 		}
 
 		[Fact]
@@ -128,12 +148,18 @@ namespace DTXGC.Tests
 		}
 
 		[Fact]
-		public void NotMidiFileIsRefused()
+		public void NotMidiOrBrokenFileIsRefused()
 		{
 			string path = Files.Wave(Path.Combine(folder, "notmidi.mid"), 0.1);
-			Ui.Start(() => CGuitarCutter.LoadMidi(path));
-			Ui.Answer("OK");
-			Assert.NotEqual(path, Ui.Get(() => Ui.Form.textBoxPathMidi.Text));
+			// A track chunk that claims more bytes than the file holds.
+			string broken = Files.Midi(Path.Combine(folder, "broken.mid"), "00904064 83604000");
+			File.WriteAllBytes(broken, File.ReadAllBytes(broken).Take(26).ToArray());
+			foreach (var file in new[] { path, broken })
+			{
+				Ui.Start(() => CGuitarCutter.LoadMidi(file));
+				Ui.Answer("OK");
+				Assert.NotEqual(file, Ui.Get(() => Ui.Form.textBoxPathMidi.Text));
+			}
 		}
 	}
 }
