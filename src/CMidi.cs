@@ -16,7 +16,6 @@ namespace DTXGC
 	{
 		public bool bEnable;
 		public string FileName;
-		public int FileSize;
 		public bool bAnalyze;
 		public byte[] bytes;
 		public int AnalyzedTime;
@@ -36,7 +35,6 @@ namespace DTXGC
 			FileName = FileName_;
 			bAnalyze = false;
 			bEnable = false;
-			FileSize = (int)new FileInfo(FileName).Length;
 			lmidinote = new List<CMidiNote>();
 			lmidinoteCut = new List<CMidiNote>();
 			lTrack = new List<CMidiTrack>();
@@ -94,7 +92,7 @@ namespace DTXGC
 					BPM = tempo == null ? 120 : 60000000.0 / tempo.GetTempo();
 					bEnable = true;
 				}
-				catch (IndexOutOfRangeException)
+				catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException)
 				{
 					CCommon.SimpleMessageBoxError("MIDIファイルの内容が不正なため、\nファイル読み込みを中断しました。");
 				}
