@@ -128,15 +128,16 @@ namespace DTXGC
 				{
 					p++;
 				}
+				int length = 0;
 				if (status == 0xFF)
 				{
 					p++;
-					int length = ReadVariableLength(bytes, ref p);
+					length = ReadVariableLength(bytes, ref p);
 					p += length;
 				}
 				else if (status == 0xF0 || status == 0xF7)
 				{
-					int length = ReadVariableLength(bytes, ref p);
+					length = ReadVariableLength(bytes, ref p);
 					p += length;
 				}
 				else
@@ -156,7 +157,7 @@ namespace DTXGC
 				notes.Add(note);
 				if (note.IsMeta(0x03) && track.Name == "")
 				{
-					track.Name = CCommon.BinaryToString(note.bytes, note.bytes.Length - note.GetMetaLength(), note.GetMetaLength());
+					track.Name = CCommon.BinaryToString(bytes, p - length, length);
 				}
 				if (note.IsMeta(0x2F))
 				{
@@ -285,15 +286,6 @@ namespace DTXGC
 			public bool IsMeta(byte type)
 			{
 				return bytes[0] == 0xFF && bytes[1] == type;
-			}
-
-			/// <summary>
-			/// メタイベントのデータ長(bytesの末尾からこの長さがデータ)
-			/// </summary>
-			public int GetMetaLength()
-			{
-				int p = 2;
-				return ReadVariableLength(bytes, ref p);
 			}
 
 			/// <summary>
