@@ -71,11 +71,15 @@ namespace DTXGC.Tests
 					// A folder dialog answers the folder that its tree has selected, once the tree has filled.
 					if (found != null)
 					{
-						if (text != null)
+						// On the dialog's own thread: the modules' worker threads show message boxes too.
+						found.BeginInvoke((Action)(() =>
 						{
-							controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = text;
-						}
-						found.PerformClick();
+							if (text != null)
+							{
+								controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = text;
+							}
+							found.PerformClick();
+						}));
 						answered = dialog;
 						return true;
 					}
