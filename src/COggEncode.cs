@@ -34,6 +34,8 @@ namespace DTXGC
 
 		public static void Encode(string wavePath, int targetBitrateKbps)
 		{
+			// oggenc is another program, so a backslash in the prefix is turned into this system's separator here.
+			wavePath = wavePath.Replace('\\', Path.DirectorySeparatorChar);
 			string oggPath = Path.ChangeExtension(wavePath, ".ogg");
 			StartEncoder("-Q -b " + targetBitrateKbps + " -o \"" + oggPath + "\" \"" + wavePath + "\"").WaitForExit();
 		}

@@ -135,16 +135,22 @@ namespace DTXGC.Tests
 		[Fact]
 		public void OggClipLeavesOggAndNoWave()
 		{
-			LoadMidi(Files.Midi(Path.Combine(folder, "song.mid"), TempoTrack, GuitarTrack));
-			LoadWave(Files.Wave(Path.Combine(folder, "song.wav"), 2));
-			string prefix = Path.Combine(folder, "ogg_");
-			Ui.Run(() => Ui.Form.textBoxPrefix.Text = prefix);
+			string oggFolder = Path.Combine(folder, "ogg");
+			Directory.CreateDirectory(oggFolder);
+			LoadMidi(Files.Midi(Path.Combine(oggFolder, "song.mid"), TempoTrack, GuitarTrack));
+			// Loading the WAVE sets the prefix to song\song_, a folder part with a backslash.
+			LoadWave(Files.Wave(Path.Combine(oggFolder, "song.wav"), 2));
+			Ui.Run(() => Ui.Form.comboBoxOutputExt.SelectedIndex = 1);
 
-			// From a worker thread, as OutputWave runs it.
-			CGuitarCutter.WaveCutAtNoteOn(2, 0, 0, 0, 0, 0, "ogg");
+			Ui.Start(() => CGuitarCutter.OutputWave());
+			Ui.Answer("OK");
+			Ui.Answer("OK");
 
-			Assert.Equal("OggS", File.ReadAllText(prefix + "002.ogg").Substring(0, 4));
-			Assert.False(File.Exists(prefix + "002.wav"));
+			for (int n = 0; n < 3; n++)
+			{
+				Assert.Equal("OggS", File.ReadAllText(Path.Combine(oggFolder, "song", "song_00" + n + ".ogg")).Substring(0, 4));
+			}
+			Assert.Empty(Directory.GetFiles(Path.Combine(oggFolder, "song"), "*.wav"));
 		}
 
 		[Fact]
