@@ -9,7 +9,14 @@ namespace DTXGC
 	/// </summary>
 	class COggEncode
 	{
-		static string EncoderPath => File.Exists(Path.Combine(CCommon.GetParentOriginal(), "oggenc")) ? Path.Combine(CCommon.GetParentOriginal(), "oggenc") : "oggenc";
+		static string EncoderPath
+		{
+			get
+			{
+				string besideExe = Path.Combine(CCommon.GetParentOriginal(), "oggenc");
+				return File.Exists(besideExe) ? besideExe : "oggenc";
+			}
+		}
 
 		static Process StartEncoder(string Arguments)
 		{
