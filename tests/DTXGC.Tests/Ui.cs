@@ -68,7 +68,6 @@ namespace DTXGC.Tests
 				{
 					var controls = All(dialog).ToList();
 					var found = controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
-					// A folder dialog answers the folder that its tree has selected, once the tree has filled.
 					if (found != null)
 					{
 						// On the dialog's own thread: the modules' worker threads show message boxes too.
