@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 
@@ -11,6 +12,13 @@ namespace DTXGC.Tests
 		{
 			string path = Path.Combine(Path.GetTempPath(), "dtxgc-test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
 			Directory.CreateDirectory(path);
+			return path;
+		}
+
+		/// <summary>Gives the file or folder that mode: 555 keeps a folder's entries, 000 refuses all access.</summary>
+		public static string Mode(string path, string mode)
+		{
+			Process.Start("chmod", mode + " " + path).WaitForExit();
 			return path;
 		}
 
