@@ -59,9 +59,10 @@ namespace DTXGC
                     strings = File.ReadAllLines(FileName, Encoding.GetEncoding("sjis"));
                 });
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 CCommon.SimpleMessageBoxError("ファイル読み込みに失敗しました。\nアクセス権がありません。");
+                return bEnable;
             }
 
 
@@ -322,8 +323,9 @@ namespace DTXGC
 
         /// <summary>
         /// Handles only lines starting with '#'. The text before the first ':' is the key and the
-        /// text after it is the value. For a numeric key, the first three characters are the
-        /// measure and the next two are the channel in base 36.
+        /// text after it is the value; a line with no ':' is split at its first space, and one with
+        /// neither is skipped. For a numeric key, the first three characters are the measure and
+        /// the next two are the channel in base 36.
         /// </summary>
         void GetParameterOnLine(string line)
         {
@@ -331,6 +333,8 @@ namespace DTXGC
             if (line[0] != '#') return;
 
             int ind = line.IndexOf(':');
+            if (ind < 0) ind = line.IndexOf(' ');
+            if (ind < 0) return;
             string Data1 = line.Substring(1, ind - 1);
             string Data2 = line.Substring(ind + 1).TrimStart(' ');
             int measure = 0;

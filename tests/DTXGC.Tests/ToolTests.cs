@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,7 +26,7 @@ namespace DTXGC.Tests
 		public void DTXAnalysisShowsNoteCountsAndLength()
 		{
 			string dtx = Path.Combine(folder, "a.dtx");
-			File.WriteAllLines(dtx, new[] { "#TITLE: test", "#BPM: 120", "#DLEVEL: 50", "#00920: 01", "#00924: 01", "#00111: 01010101", "#00112: 00010001", "#00213: 01" });
+			File.WriteAllLines(dtx, new[] { "#TITLE: test", "#ARTIST someone", "#BPM: 120", "#DLEVEL: 50", "#00920: 01", "#00924: 01", "#00111: 01010101", "#00112: 00010001", "#00213: 01" });
 
 			Ui.Run(() => CDTXAnalyze.LoadDTX(dtx));
 			Ui.WaitFor(() => Ui.Form.textBoxPathDTX.Text == dtx);
@@ -33,8 +34,26 @@ namespace DTXGC.Tests
 			// Seven drum notes; bar lines at measures 0 to 3, 2 s each at 120 BPM, whatever the guitar notes after them.
 			string info = Ui.Get(() => Ui.Form.textBoxCommon2.Text);
 			Assert.Contains("Title : test\r\n", info);
+			Assert.Contains("Artist : someone\r\n", info);
 			Assert.Contains("D : 7\r\n", info);
 			Assert.Contains("Time : 6\r\n", info);
+		}
+
+		[Fact]
+		public void DTXAnalysisStopsAtAChartItCannotRead()
+		{
+			string dtx = Path.Combine(folder, "held.dtx");
+			File.WriteAllLines(dtx, new[] { "#TITLE: held", "#BPM: 120", "#00111: 01010101" });
+			var chart = new CDTX(dtx);
+			Task<bool> analyze;
+			// Held open with no sharing, the chart gives an I/O error: a message, and the analysis ends there.
+			using (new FileStream(dtx, FileMode.Open, FileAccess.Read, FileShare.None))
+			{
+				analyze = chart.Analyze();
+				Ui.Answer("OK");
+			}
+
+			Assert.False(analyze.Result);
 		}
 
 		[Fact]
