@@ -51,7 +51,7 @@ namespace DTXGC
 					bytes = File.ReadAllBytes(FileName);
 				});
 			}
-			catch (IOException)
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 			{
 				CCommon.SimpleMessageBoxError("ファイル読み込みに失敗しました。\nアクセス権がありません。");
 				CCommon.StopwatchCommon.Stop();
@@ -260,7 +260,7 @@ namespace DTXGC
 				CCommon.SimpleMessageBoxError("MIDIファイル以外のため、MIDIファイル読み込みを中断しました。");
 				return false;
 			}
-			catch (IOException)
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 			{
 				CCommon.SimpleMessageBoxError("ファイル読み込みに失敗しました。\nアクセス権がありません。");
 				return false;

@@ -40,9 +40,18 @@ namespace DTXGC
 
                 List<string> DeleteTargetList = new List<string>();
 
-                DeleteTargetList.AddRange(await GetDTXScoreFileListAsync(path));
-                DeleteTargetList.AddRange(await GetDTXGhostFileListAsync(path));
-                DeleteTargetList.AddRange(await GetDTXGhostScoreFileListAsync(path));
+                try
+                {
+                    DeleteTargetList.AddRange(await GetDTXScoreFileListAsync(path));
+                    DeleteTargetList.AddRange(await GetDTXGhostFileListAsync(path));
+                    DeleteTargetList.AddRange(await GetDTXGhostScoreFileListAsync(path));
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    SimpleMessageBoxError(path + "\r\nフォルダ内のファイル検索に失敗しました。\nアクセス権がありません。");
+                    Form.buttonDeleteScoreFile.Enabled = true;
+                    return;
+                }
 
                 if(result == DialogResult.OK)
                 {
@@ -62,7 +71,7 @@ namespace DTXGC
                             Form.labelProgressAtProgressBarCommon();
 
                         }
-                        catch (IOException)
+                        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
                         {
                             UnDeleteList.Add(deletetarget);
                         }

@@ -229,7 +229,15 @@ namespace DTXGC
 
         private static string[] GetWaveList(string path)
         {
-            return Directory.EnumerateFiles(path,"*.wav", SearchOption.AllDirectories).ToArray();
+            try
+            {
+                return Directory.EnumerateFiles(path,"*.wav", SearchOption.AllDirectories).ToArray();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                SimpleMessageBoxError(path + "\r\nフォルダ内のファイル検索に失敗しました。\nアクセス権がありません。");
+                return new string[0];
+            }
         }
         private static async Task<string[]> GetWaveListAsync(string path)
         {

@@ -52,7 +52,7 @@ namespace DTXGC
 					bytes = File.ReadAllBytes(FileName);
 				});
 			}
-			catch (IOException)
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 			{
 				CCommon.SimpleMessageBoxError("ファイル読み込みに失敗しました。\nアクセス権がありません。");
 				CCommon.StopwatchCommon.Stop();
@@ -343,7 +343,7 @@ namespace DTXGC
 				}
 				return false;
 			}
-			catch (IOException)
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 			{
 				if (showmessagebox)
 				{

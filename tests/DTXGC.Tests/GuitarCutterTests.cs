@@ -160,7 +160,8 @@ namespace DTXGC.Tests
 			// A track chunk that claims more bytes than the file holds.
 			string broken = Files.Midi(Path.Combine(folder, "broken.mid"), "00904064 83604000");
 			File.WriteAllBytes(broken, File.ReadAllBytes(broken).Take(26).ToArray());
-			foreach (var file in new[] { path, broken })
+			string unreadable = Files.Mode(Files.Midi(Path.Combine(folder, "unreadable.mid"), GuitarTrack), "000");
+			foreach (var file in new[] { path, broken, unreadable })
 			{
 				Ui.Start(() => CGuitarCutter.LoadMidi(file));
 				Ui.Answer("OK");

@@ -79,6 +79,32 @@ namespace DTXGC.Tests
 		}
 
 		[Fact]
+		public void DeleteScoreFileKeepsWhatItMayNotDeleteAndStopsAtAFolderItMayNotRead()
+		{
+			// A score file in a folder that refuses changes is listed as not deleted.
+			string locked = Path.Combine(folder, "locked");
+			Directory.CreateDirectory(locked);
+			File.WriteAllText(Path.Combine(locked, "a.score.ini"), "x");
+			Files.Mode(locked, "555");
+			// A subfolder that refuses reading stops the search with a message.
+			string shut = Path.Combine(folder, "shut");
+			Files.Mode(Directory.CreateDirectory(Path.Combine(shut, "sub")).FullName, "000");
+
+			foreach (var songs in new[] { locked, shut })
+			{
+				Ui.Run(() => CSettings.InitialDirectoryDeleteScore = songs);
+				Ui.Start(() => CMiniTool.DeleteScoreFile());
+				Ui.Answer("OK");
+				Ui.Answer("OK");
+				Ui.Answer("OK");
+				Ui.WaitFor(() => Ui.Form.buttonDeleteScoreFile.Enabled);
+			}
+
+			Assert.True(File.Exists(Path.Combine(locked, "a.score.ini")));
+			Assert.Contains("非削除 : " + Path.Combine(locked, "a.score.ini"), Ui.Get(() => Ui.Form.textBoxCommon.Text));
+		}
+
+		[Fact]
 		public void OggEncodeOnEncodeListEncodesCheckedRows()
 		{
 			var waves = new[] { "a.wav", "b.wav" }.Select(n => Files.Wave(Path.Combine(folder, n), 0.5)).ToArray();
@@ -93,6 +119,26 @@ namespace DTXGC.Tests
 				Assert.Equal("OggS", File.ReadAllText(Path.ChangeExtension(wave, ".ogg")).Substring(0, 4));
 			}
 			Assert.All(Ui.Get(() => Ui.Form.dataGridViewEncodeList.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[3].Value).ToList()), state => Assert.Equal("完了", state));
+		}
+
+		[Fact]
+		public void AddInEncodeListLeavesOutWhatItMayNotRead()
+		{
+			string readable = Files.Wave(Path.Combine(folder, "c.wav"), 0.1);
+			string unreadable = Files.Mode(Files.Wave(Path.Combine(folder, "d.wav"), 0.1), "000");
+			// A folder whose subfolder refuses reading: a message, and nothing is added from it.
+			string waves = Path.Combine(folder, "waves");
+			Files.Mode(Directory.CreateDirectory(Path.Combine(waves, "sub")).FullName, "000");
+			Files.Wave(Path.Combine(waves, "e.wav"), 0.1);
+			Ui.Run(() => COggEncodeTool.ClearEncodeList());
+
+			Ui.Run(() => COggEncodeTool.AddInEncodeList(new[] { readable, unreadable }));
+			Ui.WaitFor(() => Ui.Form.labelOggEncode.Text == "変換待機中");
+			Ui.Start(() => COggEncodeTool.AddInEncodeList(new[] { waves }));
+			Ui.Answer("OK");
+			Ui.WaitFor(() => Ui.Form.labelOggEncode.Text == "変換待機中");
+
+			Assert.Equal(new object[] { readable }, Ui.Get(() => Ui.Form.dataGridViewEncodeList.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value).ToArray()));
 		}
 	}
 }
