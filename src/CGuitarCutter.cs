@@ -639,9 +639,9 @@ namespace DTXGC
                         // appended to or overwritten.
                         File.Copy(outputDirectory, backupFilePath, true);
                         // Appending keeps the file's existing encoding, taken from its BOM.
-                        // Without a BOM it falls back to UTF-8 with a BOM, while a new or
-                        // overwritten file is written as Shift_JIS.
-                        File.AppendAllText(outputDirectory, DTXOutput, CCommon.DetectEncodingFromBOM(File.ReadAllBytes(outputDirectory)) ?? new UTF8Encoding(true,true));
+                        // Without a BOM it is Shift_JIS, the encoding a new or overwritten file
+                        // is written in.
+                        File.AppendAllText(outputDirectory, DTXOutput, CCommon.DetectEncodingFromBOM(File.ReadAllBytes(outputDirectory)) ?? Encoding.GetEncoding("sjis"));
                         CCommon.SimpleMessageBoxInformation(outputDirectory + "\r\n" + "\r\n" + "DTXファイルを追記出力しました。");
                         Form.textBoxCommon.Text += outputDirectory + "\r\n";
                     }

@@ -89,6 +89,26 @@ namespace DTXGC.Tests
 		}
 
 		[Fact]
+		public void OutputDTXAppendsToItsOwnChartInShiftJIS()
+		{
+			LoadMidi(Files.Midi(Path.Combine(folder, "song.mid"), TempoTrack, GuitarTrack));
+			string dtx = Path.Combine(folder, "append.dtx");
+			Ui.Run(() => { Ui.Form.textBoxDTXWAVStart.Text = "01"; Ui.Form.textBoxPrefix.Text = "ギター_"; });
+
+			// Written new, then appended to.
+			Ui.Start(() => CGuitarCutter.OutputDTX());
+			Ui.Answer("Save", dtx);
+			Ui.Answer("OK");
+			Ui.Start(() => CGuitarCutter.OutputDTX());
+			Ui.Answer("Save", dtx);
+			Ui.Answer("Yes");
+			Ui.Answer("OK");
+
+			var lines = File.ReadAllLines(dtx, System.Text.Encoding.GetEncoding("sjis"));
+			Assert.Equal(2, lines.Count(l => l == "#WAV03: ギター_002.wav; GuitarEnd"));
+		}
+
+		[Fact]
 		public void OutputWaveWritesOneClipPerNoteOn()
 		{
 			LoadMidi(Files.Midi(Path.Combine(folder, "song.mid"), TempoTrack, GuitarTrack));
