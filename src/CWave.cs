@@ -242,7 +242,8 @@ namespace DTXGC
 				int[,] WDmin = new int[ChannelNumber, (WaveSize / 128) + 1];
 				for (int ch = 0; ch < ChannelNumber; ch++)
 				{
-					Parallel.For(0, WaveSize, (int time) =>
+					// Frames of one column update the same cells, so they are taken in order.
+					for (int time = 0; time < WaveSize; time++)
 					{
 						int time128 = time / 128;
 						double minus40to40 = WaveData[ch, time];
@@ -280,15 +281,16 @@ namespace DTXGC
 								minus40to40 = 40;
 							}
 						}
-						if (WDmin[ch, time128] == 0 || minus40to40 < WDmin[ch, time128])
+						// The first frame of a column sets both values.
+						if (time % 128 == 0 || minus40to40 < WDmin[ch, time128])
 						{
 							WDmin[ch, time128] = (int)minus40to40;
 						}
-						if (WDmax[ch, time128] == 0 || minus40to40 > WDmax[ch, time128])
+						if (time % 128 == 0 || minus40to40 > WDmax[ch, time128])
 						{
 							WDmax[ch, time128] = (int)minus40to40;
 						}
-					});
+					}
 				}
 				for (int ch = 0; ch < ChannelNumber; ch++)
 				{
