@@ -121,12 +121,12 @@ namespace DTXGC
             foreach (DataGridViewRow r in Form.dataGridViewEncodeList.Rows)
             {
                 var row = r;
+                // The cells are read here on the UI thread, which owns the grid.
+                bool check = (bool)row.Cells[0].Value;
+                var waveorgfile = (string)row.Cells[2].Value;
                 tasklist.Add(
                     Task.Run(() =>
                     {
-                        bool check = (bool)row.Cells[0].Value;
-                        var waveorgfile = (string)row.Cells[2].Value;
-
                         if (check)
                         {
                             Form.Invoke((Action)(() =>
