@@ -732,7 +732,8 @@ namespace DTXGC
             byte[] outbytes = new byte[RIFF_size];
             Buffer.BlockCopy(Encoding.GetEncoding("sjis").GetBytes("RIFF"), 0, outbytes, 0, 4);
 
-            Buffer.BlockCopy(BitConverter.GetBytes(RIFF_size), 0, outbytes, 4, 4);
+            // The RIFF size counts what follows its own 8-byte header.
+            Buffer.BlockCopy(BitConverter.GetBytes(RIFF_size - 8), 0, outbytes, 4, 4);
 
             Buffer.BlockCopy(Encoding.GetEncoding("sjis").GetBytes("WAVEfmt "), 0, outbytes, 8, 8);
 
@@ -774,7 +775,7 @@ namespace DTXGC
                         // negative before the fades, then restored below.
                         if(l >= 0x800000)
                         {
-                            l -= 0xFFFFFF;
+                            l -= 0x1000000;
                         }
                     }
 
@@ -810,7 +811,7 @@ namespace DTXGC
                     {
                         if (l < 0)
                         {
-                            l += 0xFFFFFF;
+                            l += 0x1000000;
                         }
                     }
 
@@ -957,8 +958,13 @@ namespace DTXGC
             }
             comboBoxTrack.Items.Clear();
             comboBoxTrack.Items.AddRange(IndexList.ToArray());
-            // Setting the index raises SelectedIndexChanged, which rebuilds the cut list. This
-            // throws if no track has note-on events.
+            if (IndexList.Count == 0)
+            {
+                // No track has note-on events: nothing to select, and no cuts.
+                Form.dataGridViewCutList.Rows.Clear();
+                return;
+            }
+            // Setting the index raises SelectedIndexChanged, which rebuilds the cut list.
             comboBoxTrack.SelectedIndex = 0; // SelectedIndexChanged SetCutList()
         }
 
