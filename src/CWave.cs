@@ -149,7 +149,8 @@ namespace DTXGC
 					int ch = i % ChannelNumber;
 					int time = i / ChannelNumber;
 					// 32-bit data is read as an IEEE float. Every other width goes through
-					// BinaryToInt as an unsigned little-endian integer.
+					// BinaryToInt as a little-endian integer: signed for 16-bit, unsigned for 8-
+					// and 24-bit.
 					if (BitPerSample == 32)
 					{
 						WaveData[ch, time] = BitConverter.ToSingle(bytes, p + ((BitPerSample / 8) * i));
