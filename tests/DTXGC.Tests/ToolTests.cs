@@ -45,13 +45,14 @@ namespace DTXGC.Tests
 			string dtx = Path.Combine(folder, "held.dtx");
 			File.WriteAllLines(dtx, new[] { "#TITLE: held", "#BPM: 120", "#00111: 01010101" });
 			var chart = new CDTX(dtx);
-			Task<bool> analyze;
+			Task<bool> analyze = null;
 			// Held open with no sharing, the chart gives an I/O error: a message, and the analysis ends there.
 			using (new FileStream(dtx, FileMode.Open, FileAccess.Read, FileShare.None))
 			{
-				analyze = chart.Analyze();
+				Ui.Start(() => analyze = chart.Analyze());
 				Ui.Answer("OK");
 			}
+			Ui.WaitFor(() => analyze?.IsCompleted == true);
 
 			Assert.False(analyze.Result);
 		}
