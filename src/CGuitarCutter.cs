@@ -357,18 +357,18 @@ namespace DTXGC
             Form.saveFileDialog.OverwritePrompt = false;
             if (Form.saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                string outputDirectory = Form.saveFileDialog.FileName;
-                string outputDirectoryPath = Path.GetDirectoryName(outputDirectory);
+                string outputDTXPath = Form.saveFileDialog.FileName;
+                string outputDirectoryPath = Path.GetDirectoryName(outputDTXPath);
                 // バックアップファイル名(backup_dtxgc_yyyymmdd-hhmmss)
-                string currentTime = "backup_dtxgc_" + string.Format("{0:0000}{1:00}{2:00}-{3:00}{4:00}{5:00}",
+                string backupFileName = "backup_dtxgc_" + string.Format("{0:0000}{1:00}{2:00}-{3:00}{4:00}{5:00}",
                               DateTime.Now.Year,
                               DateTime.Now.Month,
                               DateTime.Now.Day,
                               DateTime.Now.Hour,
                               DateTime.Now.Minute,
                               DateTime.Now.Second);
-                string backupFilePath = outputDirectoryPath + @"\" + currentTime + ".dtx";
-                CSettings.InitialDirectoryDTX = Path.GetDirectoryName(outputDirectory);
+                string backupFilePath = outputDirectoryPath + @"\" + backupFileName + ".dtx";
+                CSettings.InitialDirectoryDTX = outputDirectoryPath;
                 CSettings.Save();
 
                 // 出力開始
@@ -452,17 +452,15 @@ namespace DTXGC
                 foreach (CMidiNote midiNote in cmidi.lmidinoteCut)
                 {
                     //音符の配置場所を計算
-                    (int barNum, int tick, int nowTimeSignature_Value, int nowTimeSignature) = calcBarNumAndTick(midiNote.Time);
+                    (int barNum, int tick, int nowTimeSignature_Beats, int nowTimeSignature_Value) = calcBarNumAndTick(midiNote.Time);
 
                     string key = barNum.ToString("000") + lane;
                     if (!dic_dtxnote.ContainsKey(key))
                     {
                         // One slot per tick of the bar: DeltaTime * 4 * Beats / Value. For 480
                         // ticks per quarter in 3/4 that is 480 * 4 * 3 / 4 = 1440 slots, and each
-                        // slot is written later as two base-36 digits. The tuple names are swapped
-                        // at the call site: nowTimeSignature_Value receives Beats and
-                        // nowTimeSignature receives Value.
-                        dic_dtxnote[key] = new int[cmidi.DeltaTime * 4 * nowTimeSignature_Value / nowTimeSignature];
+                        // slot is written later as two base-36 digits.
+                        dic_dtxnote[key] = new int[cmidi.DeltaTime * 4 * nowTimeSignature_Beats / nowTimeSignature_Value];
                     }
 
                     int wav_idx = DTX_wav_start + midiNote.NoteOnCount;
@@ -523,12 +521,12 @@ namespace DTXGC
                         dtxBPMList[dtxNextBpmIndex] = newBpm;
 
                         //音符の配置場所を計算
-                        (int barNum, int tick, int nowTimeSignature_Value, int nowTimeSignature) = calcBarNumAndTick(midiNote.Time);
+                        (int barNum, int tick, int nowTimeSignature_Beats, int nowTimeSignature_Value) = calcBarNumAndTick(midiNote.Time);
 
                         string key = barNum.ToString("000") + "08"; // BPM of the chart
                         if (!dic_dtxnote.ContainsKey(key))
                         {
-                            dic_dtxnote[key] = new int[cmidi.DeltaTime * 4 * nowTimeSignature_Value / nowTimeSignature];
+                            dic_dtxnote[key] = new int[cmidi.DeltaTime * 4 * nowTimeSignature_Beats / nowTimeSignature_Value];
                         }
                         // BPM channel 08 stores the index into the #BPMxx table, not the tempo
                         // value itself. Index 0 is the base #BPM, so change indices start at 1.
@@ -573,18 +571,18 @@ namespace DTXGC
                     sb = new StringBuilder();
                     foreach (var s in fromTickSignatures)
                     {
-                        (int key, int tick, int _1, int _2) = calcBarNumAndTick(s.Time);
+                        (int barNum, int tick, int _1, int _2) = calcBarNumAndTick(s.Time);
                         var line = new StringBuilder();
 
-                        string lc = key.ToString("000") + "02";
+                        string key = barNum.ToString("000") + "02";
                         line.Append('#');
-                        line.Append(lc);
+                        line.Append(key);
                         line.Append(':');
                         line.Append(' ');
                         // The bar length is written as Beats / Value, so 6/8 gives 0.75. The bar
                         // number comes from the same calculation used for the notes, so the #NNN02
                         // lines match the note bars.
-                        line.Append((double)s.Beats / (double)s.Value);
+                        line.Append((double)s.Beats / s.Value);
                         sb.Append(line.ToString());
                         sb.Append('\r');
                         sb.Append('\n');
@@ -620,7 +618,7 @@ namespace DTXGC
                 {
                     if (lane == "24" || lane == "A4")
                     {
-                        string c = (string)new Dictionary<string, string>
+                        string c = new Dictionary<string, string>
                         {
                             { "24",  "G" },
                             { "A4",  "B" },
@@ -630,27 +628,27 @@ namespace DTXGC
                 }
 
                 DTXOutput += "\r\n\r\n";
-                if (File.Exists(outputDirectory))
+                if (File.Exists(outputDTXPath))
                 {
-                    DialogResult selectResult = MessageBox.Show(outputDirectory + "\r\nDTXファイルに追記しますか？" + "\r\n" + "\r\n" + "追記 : はい" + "\r\n" + "上書き : いいえ(元のファイルの内容は消去されます)" + "\r\n" + "出力を中断 : キャンセル", "", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                    DialogResult selectResult = MessageBox.Show(outputDTXPath + "\r\nDTXファイルに追記しますか？" + "\r\n" + "\r\n" + "追記 : はい" + "\r\n" + "上書き : いいえ(元のファイルの内容は消去されます)" + "\r\n" + "出力を中断 : キャンセル", "", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                     if (selectResult == DialogResult.Yes)
                     {
                         // The existing file is copied to a time-stamped backup before it is
                         // appended to or overwritten.
-                        File.Copy(outputDirectory, backupFilePath, true);
+                        File.Copy(outputDTXPath, backupFilePath, true);
                         // Appending keeps the file's existing encoding, taken from its BOM.
                         // Without a BOM it is Shift_JIS, the encoding a new or overwritten file
                         // is written in.
-                        File.AppendAllText(outputDirectory, DTXOutput, CCommon.DetectEncodingFromBOM(File.ReadAllBytes(outputDirectory)) ?? Encoding.GetEncoding("sjis"));
-                        CCommon.SimpleMessageBoxInformation(outputDirectory + "\r\n" + "\r\n" + "DTXファイルを追記出力しました。");
-                        Form.textBoxCommon.Text += outputDirectory + "\r\n";
+                        File.AppendAllText(outputDTXPath, DTXOutput, CCommon.DetectEncodingFromBOM(File.ReadAllBytes(outputDTXPath)) ?? Encoding.GetEncoding("sjis"));
+                        CCommon.SimpleMessageBoxInformation(outputDTXPath + "\r\n" + "\r\n" + "DTXファイルを追記出力しました。");
+                        Form.textBoxCommon.Text += outputDTXPath + "\r\n";
                     }
                     else if (selectResult == DialogResult.No)
                     {
-                        File.Copy(outputDirectory, backupFilePath, true);
-                        File.WriteAllText(outputDirectory, DTXOutput, Encoding.GetEncoding("sjis"));
-                        CCommon.SimpleMessageBoxInformation(outputDirectory + "\r\n" + "\r\n" + "DTXファイルを上書き出力しました。");
-                        Form.textBoxCommon.Text += outputDirectory + "\r\n";
+                        File.Copy(outputDTXPath, backupFilePath, true);
+                        File.WriteAllText(outputDTXPath, DTXOutput, Encoding.GetEncoding("sjis"));
+                        CCommon.SimpleMessageBoxInformation(outputDTXPath + "\r\n" + "\r\n" + "DTXファイルを上書き出力しました。");
+                        Form.textBoxCommon.Text += outputDTXPath + "\r\n";
                     }
                     else
                     {
@@ -659,9 +657,9 @@ namespace DTXGC
                 }
                 else
                 {
-                    File.WriteAllText(outputDirectory, DTXOutput, Encoding.GetEncoding("sjis"));
-                    CCommon.SimpleMessageBoxInformation(outputDirectory + "\r\n" + "\r\n" + "DTXファイルを出力しました。");
-                    Form.textBoxCommon.Text += outputDirectory + "\r\n";
+                    File.WriteAllText(outputDTXPath, DTXOutput, Encoding.GetEncoding("sjis"));
+                    CCommon.SimpleMessageBoxInformation(outputDTXPath + "\r\n" + "\r\n" + "DTXファイルを出力しました。");
+                    Form.textBoxCommon.Text += outputDTXPath + "\r\n";
                 }
 
 
@@ -718,13 +716,13 @@ namespace DTXGC
             int CutWaveCount = 0;
 
             // 出力するサンプル数
-            int l2 = (End_WaveSample - Start_WaveSample + TimeSpace_Sample - TrimTail_Sample);
-            if (l2 < 0)
+            int Output_Sample = (End_WaveSample - Start_WaveSample + TimeSpace_Sample - TrimTail_Sample);
+            if (Output_Sample < 0)
             {
                 //音がない
                 return null;
             }
-            int data_size = l2 * cwave.BlockSize;
+            int data_size = Output_Sample * cwave.BlockSize;
             // 44 bytes of RIFF/fmt/data header, then the samples, then a 12-byte INFO ISFT header
             // followed by the tag text. The buffer is sized this way even when the tag is not
             // written.
