@@ -258,8 +258,8 @@ namespace DTXGC
                 Double NPS = NoteCountAtDGB.D / Duration;
                 // Reference notes per second: 15 for 6 lanes, 18 for 9 lanes. Reaching that rate
                 // gives Ana-A = 100. For example, 7.5 nps on 6 lanes gives 50.
-                int t8 = (LaneType.D == 6) ? 15 : 18;
-                Double AddLevel2 = NPS / t8 * 100;
+                int ReferenceNPS = (LaneType.D == 6) ? 15 : 18;
+                Double AddLevel2 = NPS / ReferenceNPS * 100;
                 // Share of drum notes on channels 13, 1B and 1C, scaled so that a 60% share gives
                 // 100.
                 Double AddLevel3 = 1.0 * NoteCountAtB / NoteCountAtDGB.D / 0.6 * 100;
@@ -354,13 +354,11 @@ namespace DTXGC
                 int channel = CCommon.Convert36To10(Data1.Substring(3, 2));
                 if (channel == 2)
                 {
-                    int measure_ = measure;
                     // Channel 2 holds the bar length as a fraction of a normal measure.
-                    ListBarSize[measure_] = Double.Parse(Data2);
+                    ListBarSize[measure] = Double.Parse(Data2);
                 }
                 else if (channel == 8)
                 {
-                    int measure1 = measure;
                     // Each note takes two characters. Note i of n sits at measure + i/n, so "0011"
                     // puts one note at the middle of the bar. A value of 00 is an empty slot.
                     int notecountinchannel = Data2.Length / 2;
@@ -369,25 +367,24 @@ namespace DTXGC
                         int number = CCommon.Convert36To10(Data2.Substring(i * 2, 2));
                         if (number != 0)
                         {
-                            Double time1 = measure1 + (Double)i / (Double)notecountinchannel;
+                            Double time1 = measure + (Double)i / notecountinchannel;
                             // Channel 8 notes refer to a BPM table entry by Number. They do not
                             // add to the note counts.
-                            CDTXNote dtxnote = new CDTXNote(time1, channel, number, measure1, this, Data2);
+                            CDTXNote dtxnote = new CDTXNote(time1, channel, number, measure, this, Data2);
                             ldtxnote.Add(dtxnote);
                         }
                     }
                 }
                 else
                 {
-                    int measure1 = measure;
                     int notecountinchannel = Data2.Length / 2;
                     for (int i = 0; i < notecountinchannel; i++)
                     {
                         int number = CCommon.Convert36To10(Data2.Substring(i * 2, 2));
                         if (number != 0)
                         {
-                            Double time1 = measure1 + (Double)i / (Double)notecountinchannel;
-                            CDTXNote dtxnote = new CDTXNote(time1, channel, number, measure1, this);
+                            Double time1 = measure + (Double)i / notecountinchannel;
+                            CDTXNote dtxnote = new CDTXNote(time1, channel, number, measure, this);
                             ldtxnote.Add(dtxnote);
                             // These counts are shared across the parallel parse, so they are
                             // updated with Interlocked.
