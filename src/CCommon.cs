@@ -150,16 +150,16 @@ namespace DTXGC
 				{
 					// Big-endian ignores the little-endian value read above, e.g. 00 00 01 02
 					// gives 258.
-					result = (int)bytes[StartIndex] * 16777216 + (int)bytes[StartIndex + 1] * 65536 + (int)bytes[StartIndex + 2] * 256 + (int)bytes[StartIndex + 3];
+					result = bytes[StartIndex] * 16777216 + bytes[StartIndex + 1] * 65536 + bytes[StartIndex + 2] * 256 + bytes[StartIndex + 3];
 				}
 			}
 			else if (Length == 3)
 			{
 				// Three bytes are little-endian, e.g. 01 02 03 gives 1 + 512 + 196608 = 197121.
-				result = (int)bytes[StartIndex] + (int)bytes[StartIndex + 1] * 256 + (int)bytes[StartIndex + 2] * 65536;
+				result = bytes[StartIndex] + bytes[StartIndex + 1] * 256 + bytes[StartIndex + 2] * 65536;
 				if (bBigEndian)
 				{
-					result = (int)bytes[StartIndex] * 65536 + (int)bytes[StartIndex + 1] * 256 + (int)bytes[StartIndex + 2];
+					result = bytes[StartIndex] * 65536 + bytes[StartIndex + 1] * 256 + bytes[StartIndex + 2];
 				}
 			}
 			else if (Length == 2)
@@ -169,12 +169,12 @@ namespace DTXGC
 				result = BitConverter.ToInt16(bytes, StartIndex);
 				if (bBigEndian)
 				{
-					result = (int)bytes[StartIndex] * 256 + (int)bytes[StartIndex + 1];
+					result = bytes[StartIndex] * 256 + bytes[StartIndex + 1];
 				}
 			}
 			else if (Length == 1)
 			{
-				result = (int)bytes[StartIndex];
+				result = bytes[StartIndex];
 			}
 			else
 			{

@@ -118,9 +118,8 @@ namespace DTXGC
             var tasklist = new List<Task>();
             Form.progressBarCommon.Maximum = count + 1;
             Form.progressBarCommon.Value = 0;
-            foreach (DataGridViewRow r in Form.dataGridViewEncodeList.Rows)
+            foreach (DataGridViewRow row in Form.dataGridViewEncodeList.Rows)
             {
-                var row = r;
                 // The cells are read here on the UI thread, which owns the grid.
                 bool check = (bool)row.Cells[0].Value;
                 var waveorgfile = (string)row.Cells[2].Value;

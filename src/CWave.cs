@@ -153,10 +153,10 @@ namespace DTXGC
 					// and 24-bit.
 					if (BitPerSample == 32)
 					{
-						WaveData[ch, time] = BitConverter.ToSingle(bytes, p + ((BitPerSample / 8) * i));
+						WaveData[ch, time] = BitConverter.ToSingle(bytes, p + (BytePerSample * i));
 						return;
 					}
-					WaveData[ch, time] = CCommon.BinaryToInt(bytes, p + ((BitPerSample / 8) * i), BitPerSample / 8, false);
+					WaveData[ch, time] = CCommon.BinaryToInt(bytes, p + (BytePerSample * i), BytePerSample, false);
 				});
 				p += DataSize;
 				// The search for an INFO list with an ISFT entry only looks after the sample data.
